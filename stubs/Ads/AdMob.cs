@@ -1,0 +1,66 @@
+// Stand-in for the AdMob SDK (GoogleMobileAds.Api). No network: an ad loads at once, Show prints
+// one line and the viewer closes it straight away.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        public static void Initialize(string appId) { }
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message;
+    }
+
+    public enum AdSize { SmartBanner }
+    public enum AdPosition { Top }
+
+    public class BannerView
+    {
+        public bool shown;
+        public BannerView(string adUnitId, AdSize size, AdPosition position) { }
+        public void LoadAd(AdRequest request) { shown = true; }
+        public void Show() { shown = true; }
+        public void Hide() { shown = false; }
+    }
+
+    public class InterstitialAd
+    {
+        // A test may set this to make every load fail.
+        public static bool fail_loads;
+        readonly string unit;
+        bool loaded;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public InterstitialAd(string adUnitId) { unit = adUnitId; }
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = !fail_loads;
+            if (fail_loads) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "no fill" });
+        }
+
+        public bool IsLoaded() { return loaded; }
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Console.WriteLine("ad: AdMob interstitial " + unit);
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Destroy() { loaded = false; }
+    }
+}
