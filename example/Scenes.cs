@@ -12,6 +12,7 @@ public static partial class Scenes
         switch (index)
         {
             case 0: loading(); break;
+            case 1: menu(); break;
             default: Console.WriteLine("scene " + index + " is not built yet"); return;
         }
         Console.WriteLine("scene " + index + " loaded: " + new[] { "loading", "menu", "race" }[index]);

@@ -9,12 +9,16 @@ public class Level_Mngr : MonoBehaviour
     public GameObject[] level;
     public Sprite[] playable;
     public Text chapterStarsText;
+    public Text[] chapterTotalsText;
     public static Level_Mngr access;
     void Start ()
     {
         access = this;
         // Reopens the chapter saved last, or the one saved by the first-run setup.
         assign_stars(PlayerPrefs.GetInt("chapter"));
+        // Chapter selection shows each chapter's total; index 0 is unused, as chapters start at 1.
+        for (int c = 1; c < chapterTotalsText.Length; c++)
+            chapterTotalsText[c].text = chp_stars(c);
     }
     void Update ()
     {
@@ -79,6 +83,15 @@ public class Level_Mngr : MonoBehaviour
             }
             i++;
         }
+    }
+    /// <summary>
+    /// A level button stores its level, which the race and the menu read back, and starts it
+    /// through the loading screen.
+    /// </summary>
+    public void play_level(int l)
+    {
+        PlayerPrefs.SetInt("level", l);
+        Menu_Mngr.access.moveTo(4);
     }
     public string chp_stars(int chapter)
     {

@@ -11,7 +11,7 @@ public class LoadingTests
         Assert.Contains("image Loading Bar: loading bar, fill 0.4", Play.run("wait 4", "look"));
         Assert.DoesNotContain("ad:", Play.run("wait 0.9"));
         Assert.Contains("ad: AdMob interstitial", Play.run("wait 0.2"));
-        Assert.Contains("scene 1", Play.run("wait 5"));
+        Assert.Contains("scene 1 loaded: menu", Play.run("wait 5"));
         Assert.Equal(0, PlayerPrefs.GetInt("get_50"));
         Assert.Equal(0, PlayerPrefs.GetInt("get_100"));
     }

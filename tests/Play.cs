@@ -12,10 +12,27 @@ public static class Play
     public static string fresh(bool game_open = false)
     {
         PlayerPrefs.DeleteAll();
+        return launch(game_open);
+    }
+
+    // A launch that keeps the saved progress.
+    public static string launch(bool game_open = false)
+    {
         game_loading.game_open = game_open;
         Pick_bubble.onces = false;
         return capture(Host.start);
     }
+
+    // The menu, after the loading screen of a fresh install.
+    public static void menu()
+    {
+        fresh();
+        run("wait 10");
+    }
+
+    public static bool shown(string name) { return Engine.objects.Exists(g => g.name == name && g.activeInHierarchy); }
+
+    public static T get<T>(string name) { return Engine.objects.Find(g => g.name == name).GetComponent<T>(); }
 
     public static string run(params string[] commands)
     {
