@@ -62,6 +62,8 @@ public static class Host
         {
             shown.GetComponent<Button>().onClick.Invoke();
             Engine.frame();
+            // A new scene shows once its scripts have started.
+            if (Time.timeSinceLevelLoad == 0) Engine.frame();
         }
     }
 

@@ -9,12 +9,9 @@ public static partial class Scenes
 {
     public static void build(int index)
     {
-        switch (index)
-        {
-            case 0: loading(); break;
-            case 1: menu(); break;
-            default: Console.WriteLine("scene " + index + " is not built yet"); return;
-        }
+        if (index == 0) loading();
+        else if (index == 1) menu();
+        else race();
         Console.WriteLine("scene " + index + " loaded: " + new[] { "loading", "menu", "race" }[index]);
     }
 

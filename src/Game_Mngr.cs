@@ -33,6 +33,9 @@ public class Game_Mngr : MonoBehaviour
         }
         Cam_audio.GetComponent<AudioListener>().enabled = true;
         AdsManager amManager = AdsManager.defaultManager;
+        // Picks the track, opponents and briefing for the chosen chapter and level, before
+        // Race_Manager.Start reads the race type.
+        setup(PlayerPrefs.GetInt("chapter"), PlayerPrefs.GetInt("level"));
     }
     void Update()
     {

@@ -276,7 +276,7 @@ public class Rewards : MonoBehaviour
                 stars[3].sprite = star;
                 ts = 3;
             }
-            else if (rtime > 20 && rtime <= 10)
+            else if (rtime > 20 && rtime < 30)
             {
                 yield return new WaitForSeconds(0.75f);
                 stars_effect.Play();

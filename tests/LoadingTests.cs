@@ -19,9 +19,10 @@ public class LoadingTests
     [Fact]
     public void a_later_launch_shows_the_level_ad_and_loads_the_race()
     {
-        Play.fresh(game_open: true);
+        Play.menu();
+        Play.launch(game_open: true);
         string shown = Play.run("wait 10.1");
-        Assert.Matches("ad: (AdMob interstitial YOUR_ADMOB_INTERSTITIAL_ID|Unity Ads video)", shown);
-        Assert.Contains("scene 2", shown);
+        Assert.Matches("ad: (AdMob interstitial|Unity Ads video)", shown);
+        Assert.Contains("scene 2 loaded: race", shown);
     }
 }

@@ -30,6 +30,25 @@ public static class Play
         run("wait 10");
     }
 
+    // A race of chapter 1 (unless told) from a fresh install, up to its briefing.
+    public static void race(int level, int chapter = 1)
+    {
+        menu();
+        start_race(level, chapter);
+    }
+
+    // The chosen level's race, through the loading screen, with the saved progress.
+    public static string start_race(int level, int chapter = 1)
+    {
+        PlayerPrefs.SetInt("chapter", chapter);
+        PlayerPrefs.SetInt("level", level);
+        launch(game_open: true);
+        return run("wait 10.1");
+    }
+
+    // Continue on the briefing, then 3-2-1-Go.
+    public static void go() { run("tap Continue", "wait 4"); }
+
     public static bool shown(string name) { return Engine.objects.Exists(g => g.name == name && g.activeInHierarchy); }
 
     public static T get<T>(string name) { return Engine.objects.Find(g => g.name == name).GetComponent<T>(); }
