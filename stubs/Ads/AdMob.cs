@@ -1,5 +1,5 @@
 // Stand-in for the AdMob SDK (GoogleMobileAds.Api). No network: an ad loads at once, Show prints
-// one line and the viewer closes it straight away.
+// one line and the viewer closes it straight away. The banner only keeps shown or hidden.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -17,10 +17,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public enum AdSize { SmartBanner }
     public enum AdPosition { Top }
@@ -36,8 +33,6 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        // A test may set this to make every load fail.
-        public static bool fail_loads;
         readonly string unit;
         bool loaded;
         public event EventHandler<EventArgs> OnAdClosed;
@@ -45,11 +40,8 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { unit = adUnitId; }
 
-        public void LoadAd(AdRequest request)
-        {
-            loaded = !fail_loads;
-            if (fail_loads) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "no fill" });
-        }
+        // There is always an ad to fill, so OnAdFailedToLoad is never raised.
+        public void LoadAd(AdRequest request) { loaded = true; }
 
         public bool IsLoaded() { return loaded; }
 

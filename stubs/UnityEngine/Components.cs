@@ -30,7 +30,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, int> values = new Dictionary<string, int>();
         public void SetInteger(string name, int value) { values[name] = value; }
-        public int GetInteger(string name) { return values.TryGetValue(name, out int v) ? v : 0; }
     }
 
     public class TextMesh : Component

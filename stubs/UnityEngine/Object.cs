@@ -98,7 +98,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         internal virtual Component clone() { return (Component)MemberwiseClone(); }
     }
@@ -173,7 +172,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward => rotation * Vector3.forward;
-        public int childCount => children.Count;
         public Transform GetChild(int index) { return children[index]; }
     }
 }

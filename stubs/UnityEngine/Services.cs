@@ -40,7 +40,7 @@ namespace UnityEngine
     // Saved to a file in the working folder, so progress survives a restart.
     public static class PlayerPrefs
     {
-        public static string path = "PlayerPrefs.txt";
+        const string path = "PlayerPrefs.txt";
         static Dictionary<string, object> values;
 
         static Dictionary<string, object> all()
@@ -69,7 +69,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { set(key, value); }
         public static void SetString(string key, string value) { set(key, value); }
         public static int GetInt(string key) { return get(key, 0); }
-        public static float GetFloat(string key) { return get(key, 0f); }
         public static string GetString(string key) { return get(key, ""); }
 
         public static void DeleteAll()
