@@ -153,9 +153,7 @@ public static partial class Scenes
         gm.sp_pos[j] = make("Start " + j, t).transform;
         var finish = make("Finish Line " + j, t);
         finish.AddComponent<FinishTrigger>();
-        var reach = finish.AddComponent<Collider>();
-        reach.isTrigger = true;
-        reach.radius = 8;
+        trigger(finish, 8);
         gm.start_finish_point[j - 1] = finish.AddComponent<MeshRenderer>();
 
         var w = gm.Track_WayPoint[j] = make("Track " + j + " Waypoints", null, false, origin);
@@ -173,9 +171,7 @@ public static partial class Scenes
             {
                 var point = make("Checkpoint " + c, t, true, route[c * route.Count / 8].localPosition);
                 point.AddComponent<CheckPointTrigger>();
-                var r = point.AddComponent<Collider>();
-                r.isTrigger = true;
-                r.radius = 8;
+                trigger(point, 8);
             }
 
         for (int p = 0; p < place_track.Length; p++)
@@ -188,14 +184,17 @@ public static partial class Scenes
             pick.Coin = coin;
             pick.target = coin_target;
             pick.speed = 40;
-            var r = coin.AddComponent<Collider>();
-            r.isTrigger = true;
-            r.radius = 1.5f;
+            trigger(coin, 1.5f);
         }
         var bubble = make("Bubble", t, true, new Vector3(0, 0, 150));
         bubble.AddComponent<Pick_bubble>().bubble = bubble;
-        var b = bubble.AddComponent<Collider>();
-        b.isTrigger = true;
-        b.radius = 1.5f;
+        trigger(bubble, 1.5f);
+    }
+
+    static void trigger(GameObject g, float radius)
+    {
+        var c = g.AddComponent<Collider>();
+        c.isTrigger = true;
+        c.radius = radius;
     }
 }
