@@ -28,7 +28,7 @@ public class cam_ratio : MonoBehaviour {
             camera.fieldOfView = 55.5f;
         else if(aspectRatioDecimal==2f)
             camera.fieldOfView = 54.2f;
-        else if(aspectRatioDecimal==2.1f)
+        else if(aspectRatioDecimal>=2.1f)
             camera.fieldOfView = 53f;
         else
             camera.fieldOfView = 60f;

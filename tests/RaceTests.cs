@@ -232,13 +232,14 @@ public class RaceTests
     [Fact]
     public void the_field_of_view_follows_the_screen_shape()
     {
-        Play.race(1);
-        Assert.Contains("camera Main Camera: field of view 57.2", Play.run("look"));
-        Screen.width = 1600;
-        Screen.height = 1200;
-        try { Play.start_race(1); }
-        finally { (Screen.width, Screen.height) = (1920, 1080); }
-        Assert.Contains("camera Main Camera: field of view 65", Play.run("look"));
+        Play.menu();
+        foreach (var (width, height, view) in new[] { (1920, 1080, "57.2"), (1600, 1200, "65"), (2340, 1080, "53") })
+        {
+            (Screen.width, Screen.height) = (width, height);
+            try { Play.start_race(1); }
+            finally { (Screen.width, Screen.height) = (1920, 1080); }
+            Assert.Contains("camera Main Camera: field of view " + view, Play.run("look"));
+        }
     }
 
     static string network(string shown) { return Regex.Match(shown, "ad: (AdMob|Unity Ads)").Value; }
