@@ -126,13 +126,14 @@ public class AdsManager{
 	}
 
 	/// <summary>
-	/// Only the close handler requests a replacement; this one just releases the failed ad.
+	/// Releases the failed ad and, like the close handler, requests a replacement.
 	/// </summary>
 	public void HandleOnAdFailedToLoad(object sender,AdFailedToLoadEventArgs args)
 	{
 		interstitial.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
 		interstitial.OnAdClosed -= HandleOnAdClosed;
 		interstitial.Destroy();
+		RequestInterstitial(); // request a new one
 	}
 
 

@@ -1,3 +1,4 @@
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -48,6 +49,7 @@ public class MenuTests
     {
         Play.menu();
         Play.run("tap Free Coins");
+        InterstitialAd.failures = 1;
         Assert.Contains("ad: AdMob interstitial", Play.run("tap Free 50"));
         Assert.False(Play.get<Button>("Free 50").interactable);
         Advertisement.result = ShowResult.Skipped;
@@ -59,7 +61,7 @@ public class MenuTests
         Assert.Contains("text Coins: 150", Play.run("look"));
         Assert.Contains("refused", Play.run("tap Free 100"));
         Play.launch();
-        Play.run("wait 10", "tap Free Coins");
+        Assert.Contains("ad: AdMob interstitial", Play.run("wait 10", "tap Free Coins"));
         Assert.True(Play.get<Button>("Free 50").interactable && Play.get<Button>("Free 100").interactable);
     }
 

@@ -1,5 +1,6 @@
-// Stand-in for the AdMob SDK (GoogleMobileAds.Api). No network: an ad loads at once, Show prints
-// one line and the viewer closes it straight away. The banner only keeps shown or hidden.
+// Stand-in for the AdMob SDK (GoogleMobileAds.Api). No network: an ad loads at once (unless a test
+// makes it fail), Show prints one line and the viewer closes it straight away. The banner only keeps
+// shown or hidden.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -40,8 +41,14 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { unit = adUnitId; }
 
-        // There is always an ad to fill, so OnAdFailedToLoad is never raised.
-        public void LoadAd(AdRequest request) { loaded = true; }
+        // How many of the next loads fail, raising OnAdFailedToLoad; only a test sets it.
+        public static int failures;
+
+        public void LoadAd(AdRequest request)
+        {
+            if (failures > 0) { failures--; OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()); }
+            else loaded = true;
+        }
 
         public bool IsLoaded() { return loaded; }
 
