@@ -102,9 +102,9 @@ public class Menu_Mngr : MonoBehaviour
     /// </summary>
     public void moveTo(int i)//0-settings,1-buggy,2-chapter,3-level
     {
-        // These cases play swiss_play, or rely on the caller's click sound, so they skip the
-        // normal click.
-        if (i != 0 && i != 1 && i != -2 && i != 6)
+        // These cases play swiss_play, or (17) cancel_rate's own click, so they skip the normal
+        // click.
+        if (i != 0 && i != 1 && i != -2 && i != 6 && i != 12 && i != 13 && i != 14 && i != 17 && i != 18 && i != 19)
         Audio_Mngr.access.button_click();
          switch (i)
         {

@@ -26,11 +26,10 @@ public class Pick_Coin : MonoBehaviour
     }
     void OnTriggerEnter(Collider obj)
     {
-        if(obj.gameObject.tag=="Player")
+        if(obj.gameObject.tag=="Player" && !is_picked)
         {
             is_picked = true;
-            // The coin is destroyed 2 seconds later, so it can still count again if the player
-            // re-enters it first, since is_picked is not checked here.
+            // The coin is destroyed 2 seconds later; is_picked keeps it from counting again meanwhile.
             Rewards.coins += 1;
             Rewards.access.coins_collected.text = Rewards.coins.ToString();
             Destroy(Coin, 2f);

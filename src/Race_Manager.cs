@@ -425,9 +425,11 @@ public class Race_Manager : MonoBehaviour {
 			}
 			
 			//set time in to clock sprite 
-			float minutes = Mathf.Floor (race_time / 60);
-			// For example, 75.4 seconds shows as 01:15.
-			float seconds = race_time % 60;
+			// Whole seconds, never below zero: 75.4 shows as 01:15, 59.6 as 01:00, a countdown past
+			// zero as 00:00.
+			float shown = Mathf.Max(Mathf.Round(race_time), 0);
+			float minutes = Mathf.Floor (shown / 60);
+			float seconds = shown % 60;
 			time.text = "Time " + string.Format("{0:00}:{1:00}", minutes, seconds);
 			// time out in countdown
 			if(race_time < 0){
