@@ -209,10 +209,10 @@ public class AdsManager{
 			}
 		}
 	}
-	bool GLA = true;
+	bool admobLoss = true;
 	public void Game_Loose_Ad()
 	{
-		if (GLA) {
+		if (admobLoss) {
 			if (interstitial.IsLoaded ()) {
 				interstitial.Show ();
 			} else {
@@ -229,7 +229,7 @@ public class AdsManager{
 		}
 		// Same alternation as level loading, kept in its own flag so losses and level loads rotate
 		// independently.
-		GLA = !GLA;
+		admobLoss = !admobLoss;
 	}
 	public void Game_Pause_Ad()
 	{

@@ -12,7 +12,7 @@ public class Dialog_Mngr : MonoBehaviour
     public Sprite[] oppo_img;
     public GameObject this_dia, main_c;
     public float useless_time;
-    bool s;
+    bool continued;
     /// <summary>
     /// c picks the opponent sprite and the reward, l picks which briefing layout dia_main shows.
     /// </summary>
@@ -28,7 +28,7 @@ public class Dialog_Mngr : MonoBehaviour
     {
         // Keeps tracking time since scene load until the player presses continue, so useless_time
         // ends up as the time spent on the briefing.
-        if(!s) useless_time = Time.timeSinceLevelLoad;
+        if(!continued) useless_time = Time.timeSinceLevelLoad;
     }
     public void dia_main(int c,int l)
     {
@@ -83,8 +83,8 @@ public class Dialog_Mngr : MonoBehaviour
     public void conti(Race_Manager r)
     {
         Audio_Mngr.access.button_click();
-        // Setting s freezes useless_time at the moment the player continued.
-        s = true;
+        // Setting continued freezes useless_time at the moment the player continued.
+        continued = true;
         this_dia.SetActive(false);
         main_c.SetActive(true);
         r.letsGo();

@@ -10,10 +10,10 @@ public class Menu_Mngr : MonoBehaviour
     public Button fifty_btn, hundred_btn;
     public static Menu_Mngr access;
     /// <summary>
-    /// ii remembers whether the coins panel was opened from buggy selection (1) or from the in-app
-    /// panel path (2); ss remembers which screen the rate panel should return to.
+    /// coins_from remembers whether the coins panel was opened from buggy selection (1) or from the
+    /// in-app panel path (2); rate_from remembers which screen the rate panel should return to.
     /// </summary>
-    private static int ii,ss;
+    private static int coins_from,rate_from;
     void Awake()
     {
        // Runs in Awake so first-run defaults exist before any Start reads them.
@@ -170,14 +170,14 @@ public class Menu_Mngr : MonoBehaviour
                     back_btn.SetActive(false);
                     buggy_selection.SetActive(false);
                     getcoins_panel.SetActive(true);
-                    ii = 1;
+                    coins_from = 1;
                     break;
                 }
             case 7:
                 {
                     back_btn.SetActive(true);
-                    // Any value of ii other than 1 sends the player back to the main menu.
-                    if (ii==1)
+                    // Any value of coins_from other than 1 sends the player back to the main menu.
+                    if (coins_from==1)
                         buggy_selection.SetActive(true);
                     else
                         main_menu.SetActive(true);
@@ -226,7 +226,7 @@ public class Menu_Mngr : MonoBehaviour
                 }
             case 14:
                 {
-                    ss = 0;
+                    rate_from = 0;
                     back_btn.SetActive(false);
                     Audio_Mngr.access.swiss_play();
                     main_menu.SetActive(false);
@@ -255,7 +255,7 @@ public class Menu_Mngr : MonoBehaviour
                 }
             case 18:
                 {
-                    ii = 2;
+                    coins_from = 2;
                     back_btn.SetActive(false);
                     Audio_Mngr.access.swiss_play();
                     main_menu.SetActive(false);
@@ -309,9 +309,9 @@ public class Menu_Mngr : MonoBehaviour
         main_menu.SetActive(false);
         exit_panel.SetActive(true);
         // The exit ad is delayed by one second so the exit panel shows first.
-        Invoke("ddd", 1f);
+        Invoke("exit_ad", 1f);
     }
-    void ddd()
+    void exit_ad()
     {
         AdsManager.defaultManager.Game_Exit_Ad();
     }
@@ -366,14 +366,14 @@ public class Menu_Mngr : MonoBehaviour
         // Compares the object's name, so renaming these screens in the scene breaks the way back.
         if(o.name == "Choose Chapter")
         {
-            ss = 1;
+            rate_from = 1;
         }
         else if (o.name == "Choose Level")
         {
-            ss = 2;
+            rate_from = 2;
         }
         else{
-            ss = 0;
+            rate_from = 0;
         }
 
         o.SetActive(false);
@@ -383,11 +383,11 @@ public class Menu_Mngr : MonoBehaviour
     {
         Audio_Mngr.access.button_click();
         rate_panel.SetActive(false);
-        if(ss==1)
+        if(rate_from==1)
         {
             chapter_selection.SetActive(true);
         }
-        else if(ss==2)
+        else if(rate_from==2)
         {
             level_selection.SetActive(true);
         }

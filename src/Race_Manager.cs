@@ -347,10 +347,10 @@ public class Race_Manager : MonoBehaviour {
     /// Buggy index and upgrade levels both add to the base values. For example, buggy 2 with speed
     /// upgrade 1 gets 140 + 20 + 10 = 170 max speed.
     /// </summary>
-    public void player_tune(int ii)
+    public void player_tune(int slot)
     {
-        float i = (float)ii;
-        upgrateAt(ii);
+        float i = (float)slot;
+        upgrateAt(slot);
         player.maxspeed = (140 + (i * 10))+ (SpeedUpgrade * 10);
         player.steerAngle = (23 + (i * 2))+ (SteerUpgrade * 2);
         player.engineTorque = (1900 + (i * 100))+ (TorqueUpgrade*100);
@@ -360,13 +360,13 @@ public class Race_Manager : MonoBehaviour {
     /// Each buggy owns three consecutive upgrade keys. Buggy 2 reads keys 4, 5 and 6 for speed,
     /// steer and torque.
     /// </summary>
-    public void upgrateAt(int ab)
+    public void upgrateAt(int slot)
     {
-        int i = ab * 3 - 2;
+        int i = slot * 3 - 2;
         SpeedUpgrade = PlayerPrefs.GetInt("upgrade_at_" + i.ToString());
-        i = ab * 3 - 1;
+        i = slot * 3 - 1;
         SteerUpgrade = PlayerPrefs.GetInt("upgrade_at_" + i.ToString());
-        i = ab * 3;
+        i = slot * 3;
         TorqueUpgrade = PlayerPrefs.GetInt("upgrade_at_" + i.ToString());
     }
 
@@ -389,17 +389,17 @@ public class Race_Manager : MonoBehaviour {
 			
 			if(CurrentRaceType != race_type.TimeAttack){
 				// Suffixes cover places 1 to 5 only; any other place leaves the label unchanged.
-				int ij = count + 1;
-				if(ij == 1){
-					PlaceLabel.gameObject.GetComponent<TextMesh>().text = ij.ToString() + "st" ;
-				}else if(ij == 2){
-					PlaceLabel.gameObject.GetComponent<TextMesh>().text = ij.ToString() + "nd" ;
-				}else if(ij == 3){
-					PlaceLabel.gameObject.GetComponent<TextMesh>().text = ij.ToString() + "rd" ;
-				}else if(ij == 4){
-					PlaceLabel.gameObject.GetComponent<TextMesh>().text = ij.ToString() + "th" ;
-				}else if(ij == 5){
-					PlaceLabel.gameObject.GetComponent<TextMesh>().text = ij.ToString() + "th";
+				int place = count + 1;
+				if(place == 1){
+					PlaceLabel.gameObject.GetComponent<TextMesh>().text = place.ToString() + "st" ;
+				}else if(place == 2){
+					PlaceLabel.gameObject.GetComponent<TextMesh>().text = place.ToString() + "nd" ;
+				}else if(place == 3){
+					PlaceLabel.gameObject.GetComponent<TextMesh>().text = place.ToString() + "rd" ;
+				}else if(place == 4){
+					PlaceLabel.gameObject.GetComponent<TextMesh>().text = place.ToString() + "th" ;
+				}else if(place == 5){
+					PlaceLabel.gameObject.GetComponent<TextMesh>().text = place.ToString() + "th";
 				}
 			}else{
 				// In time attack, finishing with time left is a win.
@@ -465,17 +465,17 @@ public class Race_Manager : MonoBehaviour {
 							race_time = 60;
 							op.gameObject.GetComponent<RCC_CarControllerV3>().canControl = false;
 							op.gameObject.GetComponent<RCC_CarControllerV3>().handbrakeInput = 0f;
-							bool ij = false;
+							bool any_left = false;
 							foreach(RCC_AICarController a in oppo){
 								if(a.gameObject.GetComponent<RCC_CarControllerV3>().canControl){
-									ij = true;
+									any_left = true;
 								}
 							}
 							Game_Mngr.access.fade_character();
 							op = null;
 							// When no opponent can still drive, the player has outlasted everyone
 							// and the race ends.
-							if(!ij){
+							if(!any_left){
 								time_start = false;
 								race_time = 0;
 								RCC_MobileButtons.access.star(false);

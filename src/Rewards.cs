@@ -117,7 +117,7 @@ public class Rewards : MonoBehaviour
             }
             // Buttons unlock and the win or loss ad runs 3 seconds later, giving the count time to
             // be seen.
-            Invoke("ppp", 3);
+            Invoke("unlock_after_win", 3);
         }
         else
         {
@@ -126,7 +126,7 @@ public class Rewards : MonoBehaviour
                 i += 1;
                 coins_reward.text = i.ToString();
             }
-            Invoke("fff", 3);
+            Invoke("unlock_after_loss", 3);
         }
         // Credits the same amount that is displayed, because Get_Reward later doubles by reading
         // that text.
@@ -504,13 +504,13 @@ public class Rewards : MonoBehaviour
         rew_btn.interactable = false;
         CoinsParticles.Play();
     }
-    void fff()
+    void unlock_after_loss()
     {
         conti.interactable = true;
         again.interactable = true;
         AdsManager.defaultManager.Game_Loose_Ad();
     }
-    void ppp()
+    void unlock_after_win()
     {
         conti.interactable = true;
         again.interactable = true;

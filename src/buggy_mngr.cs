@@ -207,7 +207,7 @@ public class buggy_mngr : MonoBehaviour
             stats_mngr.access.coins_upgrade(tc);
         }
     }
-    public void price_upgrade(int ab)
+    public void price_upgrade(int slot)
     {
         for (int i = 1; i <= 3; i++)
         {
@@ -215,7 +215,7 @@ public class buggy_mngr : MonoBehaviour
             {
                 case 1:
                     // Past level 5 the button is disabled and its label keeps the last price.
-                    if (PlayerPrefs.GetInt("upgrade_at_" + ((ab * 3) - 2)) > 5)
+                    if (PlayerPrefs.GetInt("upgrade_at_" + ((slot * 3) - 2)) > 5)
                     {
                         upg_btn_p[i].gameObject.transform.parent.gameObject.GetComponent<Button>().interactable = false;
                     }
@@ -223,29 +223,29 @@ public class buggy_mngr : MonoBehaviour
                     {
                         // First stat costs 50 + 100 per slot + 50 per level owned; slot 2 at level
                         // 3 costs 400. The other two start at 75 and 100.
-                        upg_btn_p[i].text = (50 +( 100* ab)+(PlayerPrefs.GetInt("upgrade_at_" + ((ab * 3) - 2)) * 50)).ToString();
+                        upg_btn_p[i].text = (50 +( 100* slot)+(PlayerPrefs.GetInt("upgrade_at_" + ((slot * 3) - 2)) * 50)).ToString();
                         upg_btn_p[i].gameObject.transform.parent.gameObject.GetComponent<Button>().interactable = true;
                     }
                     break;
                 case 2:
-                    if (PlayerPrefs.GetInt("upgrade_at_" + ((ab * 3) - 1)) > 5)
+                    if (PlayerPrefs.GetInt("upgrade_at_" + ((slot * 3) - 1)) > 5)
                     {
                         upg_btn_p[i].gameObject.transform.parent.gameObject.GetComponent<Button>().interactable = false;
                     }
                     else
                     {
-                        upg_btn_p[i].text = (75 + (100 * ab) + (PlayerPrefs.GetInt("upgrade_at_" + ((ab * 3) - 1)) * 50)).ToString();
+                        upg_btn_p[i].text = (75 + (100 * slot) + (PlayerPrefs.GetInt("upgrade_at_" + ((slot * 3) - 1)) * 50)).ToString();
                         upg_btn_p[i].gameObject.transform.parent.gameObject.GetComponent<Button>().interactable = true;
                     }
                     break;
                 case 3:
-                    if (PlayerPrefs.GetInt("upgrade_at_" + (ab * 3)) > 5)
+                    if (PlayerPrefs.GetInt("upgrade_at_" + (slot * 3)) > 5)
                     {
                         upg_btn_p[i].gameObject.transform.parent.gameObject.GetComponent<Button>().interactable = false;
                     }
                     else
                     {
-                        upg_btn_p[i].text = (100 + (100 * ab) + (PlayerPrefs.GetInt("upgrade_at_" + ((ab * 3))) * 50)).ToString();
+                        upg_btn_p[i].text = (100 + (100 * slot) + (PlayerPrefs.GetInt("upgrade_at_" + ((slot * 3))) * 50)).ToString();
                         upg_btn_p[i].gameObject.transform.parent.gameObject.GetComponent<Button>().interactable = true;
                     }
                     break;
@@ -254,16 +254,16 @@ public class buggy_mngr : MonoBehaviour
             }
         }
     }
-    void stats_display(int ab)
+    void stats_display(int slot)
     {
-        // Reads the three upgrade levels of vehicle ab from slots ab*3-2, ab*3-1 and ab*3.
-        int j = (ab * 3) - 2;
+        // Reads the three upgrade levels of vehicle slot from keys slot*3-2, slot*3-1 and slot*3.
+        int j = (slot * 3) - 2;
         int i = PlayerPrefs.GetInt("upgrade_at_" + j.ToString());
-         j = (ab * 3) - 1;
+         j = (slot * 3) - 1;
         int j1 = PlayerPrefs.GetInt("upgrade_at_" + j.ToString());
-        j = (ab * 3) ;
+        j = (slot * 3) ;
         int j2 = PlayerPrefs.GetInt("upgrade_at_" + j.ToString());
-        // j now holds ab*3, so the base of each bar rises with the vehicle slot before upgrades
+        // j now holds slot*3, so the base of each bar rises with the vehicle slot before upgrades
         // are added.
         fill_bar[0].fillAmount = (140 + ((j) * 10)+(i*10))/500f;
         fill_bar[1].fillAmount = (23 + (j) * 2 + (j1 * 2)) / 100f;
