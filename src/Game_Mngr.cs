@@ -32,7 +32,7 @@ public class Game_Mngr : MonoBehaviour
             Instantiate(audioManagerPrefab);
         }
         Cam_audio.GetComponent<AudioListener>().enabled = true;
-        AdsManager amManager = AdsManager.defaultManager;
+        _ = AdsManager.defaultManager;
         // Picks the track, opponents and briefing for the chosen chapter and level, before
         // Race_Manager.Start reads the race type.
         setup(PlayerPrefs.GetInt("chapter"), PlayerPrefs.GetInt("level"));
@@ -71,7 +71,6 @@ public class Game_Mngr : MonoBehaviour
     /// </summary>
     public void setup(int i,int j)
     {
-        int a = 0;
         Track[j].SetActive(true);
         Track_WayPoint[j].SetActive(true);
         start_point_position(j);
@@ -81,7 +80,7 @@ public class Game_Mngr : MonoBehaviour
         nav_bar.maxValue = Track_WayPoint[j].GetComponent<RCC_AIWaypointsContainer>().waypoints.Count;
         // Example: i = 2, j = 4 gives a = 5, which stays 5; a = 7 becomes 2. Since only values
         // above 5 wrap, sky_box and sf_mat need at least 6 entries.
-        a =j + (i - 1);
+        int a =j + (i - 1);
         if(a>5)
         {
             a %= 5;

@@ -50,12 +50,11 @@ public class Level_Mngr : MonoBehaviour
         chapterStarsText.text = total.ToString() + " / 15";
         for (int k = (chapter * 5) - 4; k <= chapter * 5; k++)
         {
-            int qq = 0;
             // Child 0's text holds the number of chapter stars needed to unlock that level, so it
             // must always be a whole number or Parse throws.
-            qq = System.Int32.Parse(level[i].transform.GetChild(0).GetComponent<Text>().text);
+            int needed = int.Parse(level[i].transform.GetChild(0).GetComponent<Text>().text);
 
-            if (total >= qq)
+            if (total >= needed)
             {
                 level[i].GetComponent<Image>().sprite = playable[1];
                 level[i].transform.GetChild(0).gameObject.SetActive(false);

@@ -22,7 +22,7 @@ public class Menu_Mngr : MonoBehaviour
     void Start()
     {
         access = this;
-        AdsManager amada = AdsManager.defaultManager;
+        _ = AdsManager.defaultManager;
         fromGame(PlayerPrefs.GetInt("level"));
         check_rewards();    
         back_btn.SetActive(true);

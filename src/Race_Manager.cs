@@ -181,11 +181,7 @@ public class Race_Manager : MonoBehaviour {
 		}
 	}
 	void quick_setup(int u){
-		Quaternion rot ; //Spawn at variable quaternion rotation.
-		rot = new Quaternion();
-		rot = opponent_place[0].transform.rotation;
-
-		GameObject op = Instantiate(opponents[u], opponent_place[0].position, rot); //Instantiate.
+		GameObject op = Instantiate(opponents[u], opponent_place[0].position, opponent_place[0].rotation); //Instantiate.
 		op.GetComponent<RCC_CarControllerV3>().canControl = false;
 	}
 	/// <summary>
@@ -193,52 +189,34 @@ public class Race_Manager : MonoBehaviour {
 	/// with 1 lap, that is (72 + 12) * 1 = 84 seconds.
 	/// </summary>
 	void timeAttack_setup(int u){
-		float a = (float)u;
-		float b = (float)laps;
-		race_time = res.convert(a);
+		race_time = res.convert(u);
 		race_time = race_time*36;
-		race_time =race_time + (a*6 - 6);
-		race_time = race_time*b;
+		race_time =race_time + (u*6 - 6);
+		race_time = race_time*laps;
 	}
 	/// <summary>
 	/// Time allowed is convert(u) * 3 + 25. If convert gives 2, the player gets 31 seconds.
 	/// </summary>
 	void checkpoint_setup(int u){
-		race_time = u;
-		race_time = res.convert(race_time);
+		race_time = res.convert(u);
 		race_time = race_time*3.0f + 25.0f;
 		
-		Quaternion rot ; //Spawn at variable quaternion rotation.
-		rot = new Quaternion();
-		rot = opponent_place[2].transform.rotation;
-		GameObject op = Instantiate(opponents[2], opponent_place[2].position, rot); //Instantiate.
+		GameObject op = Instantiate(opponents[2], opponent_place[2].position, opponent_place[2].rotation); //Instantiate.
 		op.GetComponent<RCC_CarControllerV3>().canControl = false;
 		
-		Quaternion rot1 ; //Spawn at variable quaternion rotation.
-		rot1 = new Quaternion();
-		rot1 = opponent_place[3].transform.rotation;
-		GameObject op1 = Instantiate(opponents[3], opponent_place[3].position, rot1); //Instantiate.
+		GameObject op1 = Instantiate(opponents[3], opponent_place[3].position, opponent_place[3].rotation); //Instantiate.
 		op1.GetComponent<RCC_CarControllerV3>().canControl = false;
 	}
 	void knockout_setup(int u){
 		race_time = 40;
 		
-		Quaternion rot ; //Spawn at variable quaternion rotation.
-		rot = new Quaternion();
-		rot = opponent_place[4].transform.rotation;
-		GameObject op = Instantiate(opponents[2], opponent_place[4].position, rot); //Instantiate.
+		GameObject op = Instantiate(opponents[2], opponent_place[4].position, opponent_place[4].rotation); //Instantiate.
 		op.GetComponent<RCC_CarControllerV3>().canControl = false;
 		
-		Quaternion rot1 ; //Spawn at variable quaternion rotation.
-		rot1 = new Quaternion();
-		rot1 = opponent_place[5].transform.rotation;
-		GameObject op1 = Instantiate(opponents[3], opponent_place[5].position, rot1); //Instantiate.
+		GameObject op1 = Instantiate(opponents[3], opponent_place[5].position, opponent_place[5].rotation); //Instantiate.
 		op1.GetComponent<RCC_CarControllerV3>().canControl = false;
 		
-		Quaternion rot2 ; //Spawn at variable quaternion rotation.
-		rot2 = new Quaternion();
-		rot2 = opponent_place[6].transform.rotation;
-		GameObject op2 = Instantiate(opponents[4], opponent_place[6].position, rot2); //Instantiate.
+		GameObject op2 = Instantiate(opponents[4], opponent_place[6].position, opponent_place[6].rotation); //Instantiate.
 		op2.GetComponent<RCC_CarControllerV3>().canControl = false;
 	}
 	
@@ -248,28 +226,16 @@ public class Race_Manager : MonoBehaviour {
 	
 	void tournament_setup(int u){
 		
-		Quaternion rot ; //Spawn at variable quaternion rotation.
-		rot = new Quaternion();
-		rot = opponent_place[7].transform.rotation;
-		GameObject op = Instantiate(opponents[2], opponent_place[7].position, rot); //Instantiate.
+		GameObject op = Instantiate(opponents[2], opponent_place[7].position, opponent_place[7].rotation); //Instantiate.
 		op.GetComponent<RCC_CarControllerV3>().canControl = false;
 		
-		Quaternion rot1 ; //Spawn at variable quaternion rotation.
-		rot1 = new Quaternion();
-		rot1 = opponent_place[8].transform.rotation;
-		GameObject op1 = Instantiate(opponents[3], opponent_place[8].position, rot1); //Instantiate.
+		GameObject op1 = Instantiate(opponents[3], opponent_place[8].position, opponent_place[8].rotation); //Instantiate.
 		op1.GetComponent<RCC_CarControllerV3>().canControl = false;
 		
-		Quaternion rot2 ; //Spawn at variable quaternion rotation.
-		rot2 = new Quaternion();
-		rot2 = opponent_place[9].transform.rotation;
-		GameObject op2 = Instantiate(opponents[4], opponent_place[9].position, rot2); //Instantiate.
+		GameObject op2 = Instantiate(opponents[4], opponent_place[9].position, opponent_place[9].rotation); //Instantiate.
 		op2.GetComponent<RCC_CarControllerV3>().canControl = false;
 		
-		Quaternion rot3 ; //Spawn at variable quaternion rotation.
-		rot3 = new Quaternion();
-		rot3 = opponent_place[10].transform.rotation;
-		GameObject op3 = Instantiate(opponents[1], opponent_place[10].position, rot3); //Instantiate.
+		GameObject op3 = Instantiate(opponents[1], opponent_place[10].position, opponent_place[10].rotation); //Instantiate.
 		op3.GetComponent<RCC_CarControllerV3>().canControl = false;
 	}
 	
@@ -349,11 +315,10 @@ public class Race_Manager : MonoBehaviour {
     /// </summary>
     public void player_tune(int slot)
     {
-        float i = (float)slot;
         upgrateAt(slot);
-        player.maxspeed = (140 + (i * 10))+ (SpeedUpgrade * 10);
-        player.steerAngle = (23 + (i * 2))+ (SteerUpgrade * 2);
-        player.engineTorque = (1900 + (i * 100))+ (TorqueUpgrade*100);
+        player.maxspeed = (140 + (slot * 10))+ (SpeedUpgrade * 10);
+        player.steerAngle = (23 + (slot * 2))+ (SteerUpgrade * 2);
+        player.engineTorque = (1900 + (slot * 100))+ (TorqueUpgrade*100);
     }
 
     /// <summary>

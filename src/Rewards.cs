@@ -46,7 +46,7 @@ public class Rewards : MonoBehaviour
         coins = 0;
         coins_collected.text = coins.ToString();
         rew_btn.interactable = true;
-        AdsManager ad = AdsManager.defaultManager;
+        _ = AdsManager.defaultManager;
         conti.interactable = false;
         again.interactable = false;
     }

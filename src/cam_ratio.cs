@@ -10,7 +10,7 @@ public class cam_ratio : MonoBehaviour {
     // Use this for initialization
     void Start () {
         camera = GetComponent<Camera>();
-        aspectRatioDecimal = ((float)Screen.width )/ ((float)Screen.height);
+        aspectRatioDecimal = (float)Screen.width / Screen.height;
         // Rounding to tenths makes the exact comparisons below match; 1920x1080 gives 1.78,
         // rounded to 1.8.
         aspectRatioDecimal = Mathf.Round(aspectRatioDecimal * 10) / 10;

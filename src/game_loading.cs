@@ -24,7 +24,7 @@ public class game_loading : MonoBehaviour
             Instantiate(Am);
         filler.fillAmount = 0;
         sb.value = filler.fillAmount;
-        AdsManager ad = AdsManager.defaultManager;  //added for ads
+        _ = AdsManager.defaultManager; // starts the ad networks
         StartCoroutine(LoadScene());
     }
 
